@@ -43,32 +43,39 @@ public class CS_TranslatePlatform : MonoBehaviour {
     {
 
         if (bDoOnce && CS_Lift.Instance.bLevelStarted) {
-            // bDoOnce is never cleared, so the start is retaken every frame while the level runs.
+            // The start is taken once, when the level starts.
+            bDoOnce = false;
             v3StartPos = gameObject.transform.position;
             v3DesiredPosition = v3StartPos;
 
-            // We take the current position on the chosen x, y or z axis as the desired position.
+            // The desired position is the start moved by fAxisValue along the chosen x, y or z axis.
             if (TranslationAxis == Axis.x)
             {
-                v3DesiredPosition.x = gameObject.transform.position.x;
+                v3DesiredPosition.x += fAxisValue;
             }
             else if (TranslationAxis == Axis.y)
             {
-                v3DesiredPosition.y = gameObject.transform.position.y;
+                v3DesiredPosition.y += fAxisValue;
             }
             else if (TranslationAxis == Axis.z)
             {
-                v3DesiredPosition.z = gameObject.transform.position.z;
+                v3DesiredPosition.z += fAxisValue;
             }
 
+            StartCoroutine(MoveBackAndForth());
         }
 
+    }
 
-        // Moves the transform to the desired position and back to the start position.
-        StartCoroutine(MoveObject(transform, v3StartPos, v3DesiredPosition, 3f));
-        StartCoroutine(MoveObject(transform, v3DesiredPosition, v3StartPos, 3f));
-
-
+    IEnumerator MoveBackAndForth()
+    {
+        // Moves the transform to the desired position and back to the start position, one move
+        // after the other, again and again.
+        while (true)
+        {
+            yield return StartCoroutine(MoveObject(transform, v3StartPos, v3DesiredPosition, 3f));
+            yield return StartCoroutine(MoveObject(transform, v3DesiredPosition, v3StartPos, 3f));
+        }
     }
 
     }

@@ -112,7 +112,7 @@ namespace UnityEngine
         public int pixelHeight = 1080;
 
         // The live camera tagged MainCamera.
-        public static Camera main => Engine.Live().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public static Camera main => Engine.Live<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {

@@ -51,6 +51,8 @@ namespace UnityEngine
 
         internal static List<GameObject> Live() => lObjects.Where(g => g.bLive).ToList();
 
+        internal static List<T> Live<T>() => Live().SelectMany(g => g.lComponents.OfType<T>()).ToList();
+
         /// <summary>
         /// Holds the object outside the running scene: it gets no messages and no tag finds it.
         /// </summary>
@@ -79,7 +81,7 @@ namespace UnityEngine
                 LoadScene();
             }
             Send("FixedUpdate");
-            foreach (Rigidbody Body in Live().SelectMany(g => g.lComponents.OfType<Rigidbody>()))
+            foreach (Rigidbody Body in Live<Rigidbody>())
             {
                 Body.Step();
             }
@@ -97,8 +99,7 @@ namespace UnityEngine
                 Go.transform.SetParent(null);
                 foreach (GameObject Part in Go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject))
                 {
-                    Part.bDestroyed = true;
-                    Part.lComponents.ForEach(c => c.bDestroyed = true);
+                    MarkDestroyed(Part);
                     lObjects.Remove(Part);
                 }
             }
@@ -111,17 +112,19 @@ namespace UnityEngine
 
         private static void LoadScene()
         {
-            foreach (GameObject Go in lObjects)
-            {
-                Go.bDestroyed = true;
-                Go.lComponents.ForEach(c => c.bDestroyed = true);
-            }
+            lObjects.ForEach(MarkDestroyed);
             lObjects.Clear();
             lRoutines.Clear();
             Touching.Clear();
             int iScene = iSceneToLoad;
             iSceneToLoad = -1;
             Scenes[iScene]();
+        }
+
+        private static void MarkDestroyed(GameObject Go)
+        {
+            Go.bDestroyed = true;
+            Go.lComponents.ForEach(c => c.bDestroyed = true);
         }
 
         // Start goes once to each live script before its first FixedUpdate or Update.
@@ -144,7 +147,7 @@ namespace UnityEngine
             }
         }
 
-        private static List<MonoBehaviour> Scripts() => Live().SelectMany(g => g.lComponents.OfType<MonoBehaviour>()).Where(s => s.enabled).ToList();
+        private static List<MonoBehaviour> Scripts() => Live<MonoBehaviour>().Where(s => s.enabled).ToList();
 
         // Messages are found by name, private ones too; an exception is logged and the frame goes on.
         private static void Call(MonoBehaviour Script, string sMessage, params object[] args)
@@ -166,7 +169,7 @@ namespace UnityEngine
         // A trigger and another live collider that start or stop overlapping tell the scripts on both.
         private static void Triggers()
         {
-            List<BoxCollider> lColliders = Live().SelectMany(g => g.lComponents.OfType<BoxCollider>()).Where(c => c.enabled).ToList();
+            List<BoxCollider> lColliders = Live<BoxCollider>().Where(c => c.enabled).ToList();
             HashSet<(BoxCollider, BoxCollider)> Now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < lColliders.Count; i++)
             {

@@ -42,7 +42,7 @@ namespace UnityEngine
             }
         }
 
-        public static T FindObjectOfType<T>() where T : Object => Engine.Live().SelectMany(g => g.lComponents).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Live<T>().FirstOrDefault();
 
         /// <summary>
         /// Copies the whole hierarchy into the running scene. Scripts get fresh instances with their
@@ -57,9 +57,9 @@ namespace UnityEngine
             {
                 for (Type t = Pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
                 {
+                    bool bScriptField = t.Assembly != typeof(Object).Assembly;
                     foreach (FieldInfo Field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        bool bScriptField = t.Assembly != typeof(Object).Assembly;
                         if (!Field.IsDefined(typeof(NonSerializedAttribute)) && (!bScriptField || Field.IsPublic || Field.IsDefined(typeof(SerializeField))))
                         {
                             Field.SetValue(Pair.Value, Remap(Field.GetValue(Pair.Key), Map));

@@ -81,7 +81,7 @@ public static class CS_Scenes
         GameObject LiftTrigger = MakeTrigger("LiftTrigger", LiftParent, new Vector3(0, fWalkHeight, 0), 1.5f);
         AudioSource ElevatorNoise = LiftTrigger.AddComponent<AudioSource>();
         ElevatorNoise.loop = true;
-        GameObject[] Levels = { FirstLevel(), SecondLevel(), MakeLevel(2, 12, bLast: true) };
+        GameObject[] Levels = { FirstLevel(), SecondLevel(), LastLevel() };
         Set(LiftTrigger.AddComponent<CS_Lift>(), ("Levels", Array.ConvertAll(Levels, Engine.Prefab)), ("LiftPrefab", Engine.Prefab(Make("LiftModel", null, Vector3.zero))),
             ("Parent", LiftParent), ("ElevatorNoise", ElevatorNoise));
     }
@@ -109,20 +109,25 @@ public static class CS_Scenes
         Vector3 v3Entry = new Vector3(fEntryX, fWalkHeight, 0);
         Make("LiftPos", Level, v3Entry + new Vector3(6, bLast ? -100 : -1.4f, 0), "LiftPos");
 
-        GameObject Building = Make("Building", Level, v3Entry + new Vector3(0, 0, 4), "Building");
-        CS_BuidlingController Controller = Building.AddComponent<CS_BuidlingController>();
-        Building.GetComponent<AudioSource>().playOnAwake = true;
-        GameObject NormBuilding = Make("NormBuilding", Building, Building.transform.position);
-        GameObject PossessedBuilding = Make("PossessedBuilding", Building, Building.transform.position);
-        NormBuilding.AddComponent<MeshRenderer>();
-        PossessedBuilding.AddComponent<MeshRenderer>();
-        Set(Controller, ("NormBuilding", NormBuilding), ("PossessedBuilding", PossessedBuilding), ("ParticleSystem", Make("Particles", Building, Building.transform.position)));
-        MakeTrigger("BuildingTrigger", Building, Building.transform.position, 3).AddComponent<CS_BuildingTrigger>();
+        MakeBuilding("Building", Level, v3Entry + new Vector3(0, 0, 4));
 
         Make("PSpawn", Level, v3Entry + new Vector3(0, 0, 1.5f), "PSpawn");
         Make("BSpawn", Level, v3Entry + new Vector3(2, 0, 5), "BSpawn");
         MakeTrigger("KillZone", Level, v3Entry + new Vector3(0, 0, -4), 2).AddComponent<CS_Restart>();
         return Level;
+    }
+
+    private static void MakeBuilding(string sName, GameObject Level, Vector3 v3Position)
+    {
+        GameObject Building = Make(sName, Level, v3Position, "Building");
+        CS_BuidlingController Controller = Building.AddComponent<CS_BuidlingController>();
+        Building.GetComponent<AudioSource>().playOnAwake = true;
+        GameObject NormBuilding = Make("NormBuilding", Building, v3Position);
+        GameObject PossessedBuilding = Make("PossessedBuilding", Building, v3Position);
+        NormBuilding.AddComponent<MeshRenderer>();
+        PossessedBuilding.AddComponent<MeshRenderer>();
+        Set(Controller, ("NormBuilding", NormBuilding), ("PossessedBuilding", PossessedBuilding), ("ParticleSystem", Make("Particles", Building, v3Position)));
+        MakeTrigger("BuildingTrigger", Building, v3Position, 3).AddComponent<CS_BuildingTrigger>();
     }
 
     /// <summary>
@@ -168,11 +173,12 @@ public static class CS_Scenes
 
     /// <summary>
     /// The buttons and the swap take their rest positions in Start, so they stand in a level that is
-    /// made again in place when it arrives.
+    /// made again in place when it arrives. A second building stands 3 along S then 4 along D.
     /// </summary>
     private static GameObject SecondLevel()
     {
         GameObject Level = MakeLevel(1, 6, bLast: false);
+        MakeBuilding("OtherBuilding", Level, new Vector3(3, fWalkHeight, -4));
 
         GameObject BridgeButton = MakeTrigger("BridgeButton", Level, new Vector3(3, fWalkHeight, 0), 1);
         GameObject Bridge = Make("Bridge", Level, new Vector3(1, fWalkHeight, 3));
@@ -184,10 +190,26 @@ public static class CS_Scenes
         Set(PlatformButton.AddComponent<CS_Button>(), ("Function", "ButtonAppear"), ("ButtonPlatFormToShow", Make("HiddenPlatform", Level, new Vector3(9, fWalkHeight, -6))),
             ("TopButton", Make("TopButton", PlatformButton, new Vector3(9, 4.5f, -3))));
 
-        // The new block waits 7.5 below the old one, and rises into its place.
-        Set(MakeTrigger("SwapTrigger", Level, new Vector3(9, fWalkHeight, 3), 1).AddComponent<CS_ShowObject>(),
-            ("Dissappear", Make("OldBlock", Level, new Vector3(11, fWalkHeight, 5))), ("Appear", Make("NewBlock", Level, new Vector3(11, fWalkHeight - 7.5f, 5))));
+        MakeSwap(Level, 9, 7.5f);
         return Level;
+    }
+
+    /// <summary>
+    /// Only a swap, whose new block waits the full 8 below the old one.
+    /// </summary>
+    private static GameObject LastLevel()
+    {
+        GameObject Level = MakeLevel(2, 12, bLast: true);
+        MakeSwap(Level, 15, 8);
+        return Level;
+    }
+
+    // The swap at x fX, 3 along A: the new block waits fDrop below the old one, and rises into its
+    // place.
+    private static void MakeSwap(GameObject Level, float fX, float fDrop)
+    {
+        Set(MakeTrigger("SwapTrigger", Level, new Vector3(fX, fWalkHeight, 3), 1).AddComponent<CS_ShowObject>(),
+            ("Dissappear", Make("OldBlock", Level, new Vector3(fX + 2, fWalkHeight, 5))), ("Appear", Make("NewBlock", Level, new Vector3(fX + 2, fWalkHeight - fDrop, 5))));
     }
 
     private static GameObject Make(string sName, GameObject Parent, Vector3 v3Position, string sTag = "Untagged")

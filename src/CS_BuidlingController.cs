@@ -36,8 +36,15 @@ public class CS_BuidlingController : MonoBehaviour
 
     private void Update()
     {
+        // The player is found again once a fall has replaced it.
+        if (!PlayerController)
+        {
+            PlayerController = GameObject.FindWithTag("Player");
+        }
+
         // bSafe is only set on the frame after possession starts, so the same Space press that
-        // possessed does not undo it here.
+        // possessed does not undo it here. It is set only on the building whose trigger holds the
+        // player, and marks that building as the possessed one.
         if (Input.GetKeyDown(KeyCode.Space) && PlayerController.GetComponent<CS_CharacterController>().isPossesing && bSafe)
         {
             PlayerController.GetComponent<CS_CharacterController>().isPossesing = false;
@@ -48,7 +55,7 @@ public class CS_BuidlingController : MonoBehaviour
             PossessedBuilding.SetActive(false);
             bSafe = false;
         }
-        else if (PlayerController.GetComponent<CS_CharacterController>().isPossesing)
+        else if (PlayerController.GetComponent<CS_CharacterController>().isPossesing && (bSafe || GetComponentInChildren<CS_BuildingTrigger>().bIsTrigger))
         {
             bSafe = true;
             NormBuilding.SetActive(false);
@@ -58,7 +65,7 @@ public class CS_BuidlingController : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (PlayerController.GetComponent<CS_CharacterController>().isPossesing && !Cam.GetComponent<CS_Cam>().bIsPaused)
+        if (PlayerController.GetComponent<CS_CharacterController>().isPossesing && bSafe && !Cam.GetComponent<CS_Cam>().bIsPaused)
         {
             Move();
             ParticleSystem.SetActive(false);

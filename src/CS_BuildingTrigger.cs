@@ -17,8 +17,17 @@ public class CS_BuildingTrigger : MonoBehaviour
 
     private void Update()
     {
-        // Copied every frame, not only on enter and exit.
-        Character.isTrigger = bIsTrigger;
+        // The player is found again once a fall has replaced it.
+        if (!Character)
+        {
+            Character = GameObject.FindWithTag("Player").GetComponent<CS_CharacterController>();
+        }
+
+        // Only a trigger holding the player writes, so another building's trigger cannot clear it.
+        if (bIsTrigger)
+        {
+            Character.isTrigger = true;
+        }
     }
 
     private void OnTriggerEnter(Collider other)
@@ -34,6 +43,7 @@ public class CS_BuildingTrigger : MonoBehaviour
         if (other.tag == "Player")
         {
             bIsTrigger = false;
+            Character.isTrigger = false;
         }
     }
 }

@@ -96,6 +96,8 @@ public class CS_Cam : MonoBehaviour
             // per second. fAngle is reset for the next turn.
             if (fAngle >= 90.0f)
             {
+                // Turns back what the last step went past 90 degrees.
+                gameObject.transform.RotateAround(new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, 1.0f, 0.0f), 90.0f - fAngle);
                 bLeft = false;
                 fAngle = 0.0f;
 
@@ -122,6 +124,7 @@ public class CS_Cam : MonoBehaviour
         {
             if (fAngle <= -90.0f)
             {
+                gameObject.transform.RotateAround(new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, 1.0f, 0.0f), -90.0f - fAngle);
                 bRight = false;
                 fAngle = 0.0f;
 

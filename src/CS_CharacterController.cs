@@ -23,13 +23,15 @@ public class CS_CharacterController : MonoBehaviour
 
     public bool isPossesing;
     /// <summary>
-    /// Written every frame by CS_BuildingTrigger.
+    /// Set by CS_BuildingTrigger while the player is inside one of its volumes.
     /// </summary>
     public bool isTrigger;
     public Animator Anim;
     private GameObject Cam;
     private GameObject narrative;
     private const float fTotalTime = 2.0f;
+    private bool bSpaceDown; // Space pressed since the last fixed step.
+    private bool bWasPossesing; // Possessing as of the last frame's Update.
     
     private void Start()
     {
@@ -45,13 +47,27 @@ public class CS_CharacterController : MonoBehaviour
         }
     }
 
+    private void Update()
+    {
+        // Key presses and releases last one frame, which may run no fixed step, so they are read
+        // here. A press that ends possession (in CS_BuidlingController, maybe earlier this frame)
+        // is not kept for the next step.
+        bSpaceDown |= Input.GetKeyDown(KeyCode.Space) && !isPossesing && !bWasPossesing;
+        bWasPossesing = isPossesing;
+
+        if (!Cam.GetComponent<CS_Cam>().bIsPaused && !isPossesing)
+        {
+            Animation();
+        }
+    }
+
     private void FixedUpdate()
     {
         
         // While paused there is no possession, walking or animation change.
         if (!Cam.GetComponent<CS_Cam>().bIsPaused)
         {
-            if (Input.GetKeyDown(KeyCode.Space) && !isPossesing && isTrigger) // If the user wants to possess an object (pressed the key & the player is in range of the object)
+            if (bSpaceDown && !isPossesing && isTrigger) // If the user wants to possess an object (pressed the key & the player is in range of the object)
             {
                 gameObject.GetComponent<AudioSource>().Play();
                 isPossesing = true;
@@ -70,9 +86,9 @@ public class CS_CharacterController : MonoBehaviour
             {
                 // While possessing, the player does not walk; the building carries it instead.
                 MovePlayer();
-                Animation();
             }
         }
+        bSpaceDown = false;
     }
 
     private void MovePlayer() // Self expanatory
@@ -117,7 +133,7 @@ public class CS_CharacterController : MonoBehaviour
             Anim.SetInteger("iAnimState", (int)AnimState.WalkLeft);
         }
 
-        // Checked after the walk states, so a release in the same step leaves the idle state
+        // Checked after the walk states, so a release in the same frame leaves the idle state
         // facing that key.
         if (Input.GetKeyUp(KeyCode.UpArrow) || Input.GetKeyUp(KeyCode.W))
         {

@@ -86,6 +86,12 @@ public class CS_Lift : MonoBehaviour
 
     private void FixedUpdate()
     {
+        // The player is found again once a fall has replaced it.
+        if (!Player)
+        {
+            Player = GameObject.FindWithTag("Player");
+        }
+
         // The intro runs every step until the house has finished rising; only after that do lift
         // rides take over.
         if(bFirstLevel)

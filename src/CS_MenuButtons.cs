@@ -38,6 +38,7 @@ public class CS_MenuButtons : MonoBehaviour {
 	 new Vector3( 30,-10, 0)}; // The centres of mass that will be used to effect the physics of the buttons.
 
 	private float fFadeTime = 1;
+	private bool bPlaying; // Set once Play is pressed, so a second press starts nothing more.
 
 	void Start () {
 		Background.SetActive (true); // Makes sure the background is active.
@@ -65,7 +66,10 @@ public class CS_MenuButtons : MonoBehaviour {
 	}
 
 	public void PlayGame () {
-		StartCoroutine(Disappear()); // Runs the disappear Coroutine.
+		if (!bPlaying) {
+			bPlaying = true;
+			StartCoroutine(Disappear()); // Runs the disappear Coroutine.
+		}
 	}
 
 	public void OptionsMenu () {
@@ -97,10 +101,9 @@ public class CS_MenuButtons : MonoBehaviour {
 		{
 			// Gives the rigidbody component  to make sure the buttons can be manipulated by a force.
 			Buttons[i].AddComponent<Rigidbody>(); // Gives the rigid body component to the buttons
-			// CentreOfMass is local to each button, but AddForceAtPosition below reads the same
-			// vector as a world position.
+			// CentreOfMass is local to each button, so it is made a world position for AddForceAtPosition.
 			Buttons[i].GetComponent<Rigidbody>().centerOfMass = CentreOfMass[i]; //Gives the buttons a centre of mass
-			Buttons[i].GetComponent<Rigidbody>().AddForceAtPosition(Vector3.right * 100, CentreOfMass[i]); //Adds a presure to the buttons.
+			Buttons[i].GetComponent<Rigidbody>().AddForceAtPosition(Vector3.right * 100, Buttons[i].transform.TransformPoint(CentreOfMass[i])); //Adds a presure to the buttons.
 			// Spreads the setup of the buttons over one frame each.
 			yield return null;
 		}
@@ -142,15 +145,14 @@ public class CS_MenuButtons : MonoBehaviour {
 
 			// While the animation slide is not visibile.
 			while (fProgress < 1) {
+				fProgress += fRate * Time.deltaTime; // Multiply by the delta time to make it not framerate dependent.
+
 				// Sets the colour to an a value between (0,1)
 				Color AnimColour = Animations[j].color;
-				// The last frame stops with fProgress just under 1, so alpha ends slightly short
-				// of full or of zero.
+				// Progress is advanced first, so the last frame reaches full or zero alpha.
 				AnimColour.a = Mathf.Lerp (iStartAlpha, iEndAlpha, fProgress);
 				Animations[j].color = AnimColour;
 
-
-				fProgress += fRate * Time.deltaTime; // Multiply by the delta time to make it not framerate dependent.
 
 				yield return null;
 			}

@@ -6,8 +6,7 @@ public class CS_Physics : MonoBehaviour {
 	public bool bDie; // Whether the object will die.
 	private GameObject Player; // The player so we know what to destroy.
 	/// <summary>
-	/// Keeps adding up while bDie is set; it is never reset, so every frame after 2 seconds passes
-	/// this check again.
+	/// Adds up while bDie is set; set back to 0 when the player is respawned.
 	/// </summary>
 	private float fTime; 
 
@@ -30,7 +29,10 @@ public class CS_Physics : MonoBehaviour {
 			if (fTime >= 2) {
 				Destroy (Player); // Destroys the player.
 				// Respawns at a fixed world position, not at a spawn marker.
-				Instantiate (PlayerPrefab, new Vector3 (1.04f, 5.186f, -0.24f), Quaternion.identity); // Respawns the player.
+				Player = Instantiate (PlayerPrefab, new Vector3 (1.04f, 5.186f, -0.24f), Quaternion.identity); // Respawns the player.
+				// The fall is over.
+				bDie = false;
+				fTime = 0;
 			}
 		}
 	}

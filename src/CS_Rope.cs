@@ -35,8 +35,6 @@ public class CS_Rope : MonoBehaviour {
 
 	void Start () {
 		Line = GetComponent<LineRenderer> (); // Gets the line renderer
-		// Point count is set only in Start; a change to iNumOfPointsOnLine later is not applied to
-		// the line renderer.
 		Line.positionCount = iNumOfPointsOnLine; // Changes the amount of points on the line renderer.
 
 		// Finds the sag direction using gravity.
@@ -79,6 +77,8 @@ public class CS_Rope : MonoBehaviour {
 			fSwayValue = 2 * 3.14159f;
 		}
 
+		// Applied every frame too, so a point count changed after Start reaches the line renderer.
+		Line.positionCount = iNumOfPointsOnLine;
 		// for a set amount of points in the line renderer.
 		for (int i = 0; i < iNumOfPointsOnLine; i++) {
 			// Finds a value from 0 to 1 at which the line renderer exists. This is a percentage value

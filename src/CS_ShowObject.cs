@@ -74,13 +74,16 @@ public class CS_ShowObject : MonoBehaviour {
 				CS_Restart.Instance.bStartSearching = true; // Enables the search bool so that objects can be found once more.
 			}
 
-			// The appear object is raised using a sine wave.
-			Appear.transform.position = new Vector3 (Appear.transform.position.x, AppearPivot.y + fMaxUpDown * Mathf.Sin (fAngle * fDegrees), Appear.transform.position.z);
+			// The appear object is raised using a sine wave, until the rise has ended above.
+			if (bAppear) {
+				Appear.transform.position = new Vector3 (Appear.transform.position.x, AppearPivot.y + fMaxUpDown * Mathf.Sin (fAngle * fDegrees), Appear.transform.position.z);
+			}
 
 			// When the appear object reaches it's own pivot.
 			if (Appear.transform.position.y >= Pivot.y) {
 				bAppear = false;
 				Appear.transform.position = Pivot;
+				CS_Restart.Instance.bStartSearching = true; // Enables the search bool so that objects can be found once more.
 			}
 		}
 	}

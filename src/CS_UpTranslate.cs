@@ -22,8 +22,8 @@ public class CS_UpTranslate : MonoBehaviour {
     void Update()
     {
 
-        // The pivot is retaken every frame while the level runs, so it follows the moving object.
-        if (CS_Lift.Instance.bLevelStarted) {
+        // The pivot is taken once, when the level starts, so the object moves about a fixed centre.
+        if (CS_Lift.Instance.bLevelStarted && !bStart) {
             Pivot = gameObject.transform.position;
             bStart = true;
         }

@@ -206,6 +206,14 @@ public class CS_JobTests
         Assert.Equal(9, Character.Anim.GetInteger("iAnimState"));
         Assert.True(Find("NormBuilding").activeSelf);
         Assert.False(Get<AudioSource>("Building").isPlaying);
+
+        // Beside another building, only the one whose trigger holds the player is possessed.
+        Game();
+        RideToNextLevel();
+        Run("hold A 50", "press Space", "wait 1", "hold W 20");
+        Assert.Equal(7f, Position("Building").x, 3);
+        Assert.Equal(Position("Building").x, Player.transform.position.x);
+        Assert.Equal(3f, Position("OtherBuilding").x);
     }
 
     [Fact]
@@ -273,6 +281,13 @@ public class CS_JobTests
         Assert.Null(Find("OldBlock"));
         Assert.True(Find("NewBlock").activeSelf);
         Run("wait 100");
+        Assert.Equal(v3Old, Position("NewBlock"));
+        Assert.True(CS_Restart.Instance.bStartSearching);
+
+        // The last level's new block waits the full 8 below, and stays in the old one's place too.
+        Run("hold D 50", "hold W 60", "wait 1020");
+        v3Old = Position("OldBlock");
+        Run("hold W 60", "hold A 50", "wait 420");
         Assert.Equal(v3Old, Position("NewBlock"));
     }
 
@@ -370,6 +385,13 @@ public class CS_JobTests
         Run("wait 10");
         Assert.False(Fallen);
         Near(new Vector3(1.04f, 5.186f, -0.24f), Player.transform.position);
+
+        // The new player possesses the building, and the lift holds it on the ride.
+        Run("hold A 55", "press Space", "wait 1", "hold W 20");
+        Assert.Equal(1f, Position("Building").x, 3);
+        Assert.Equal(Position("Building").x, Player.transform.position.x);
+        Run("press Space", "hold D 80", "hold W 130", "wait 1");
+        Near(Position("Lift") + v3Up, Player.transform.position);
     }
 
     [Fact]

@@ -208,6 +208,8 @@ namespace UnityEngine
         public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+        public T GetComponentInChildren<T>() => gameObject.GetComponentsInChildren<T>().FirstOrDefault();
     }
 
     public class Behaviour : Component
@@ -290,5 +292,7 @@ namespace UnityEngine
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) => rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
+
+        public Vector3 TransformPoint(Vector3 point) => position + rotation * point;
     }
 }

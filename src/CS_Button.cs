@@ -13,10 +13,6 @@ public class CS_Button : MonoBehaviour
     private float fSpeedB = 40.0f;
     private bool bStart;
     private Vector3 v3Start;
-    /// <summary>
-    /// pi / 180, which converts fAngleB from degrees to radians for Mathf.Sin.
-    /// </summary>
-    private float fDegrees = 0.017453292f;
     private float fAngle;
     private bool bDoOnce = true;
     private float fFallBackValue = -17.2f;
@@ -163,7 +159,7 @@ public class CS_Button : MonoBehaviour
         }
         // The platform starts 3 below v3Start and rises by 3 * sin(fAngleB). At 30 degrees it sits
         // 1.5 below; at 90 it is back at v3Start.
-        ButtonPlatFormToShow.transform.position = new Vector3(v3Start.x, v3Start.y - 3.0f + (fMaxUpDown * Mathf.Sin(fAngleB * fDegrees)), v3Start.z);
+        ButtonPlatFormToShow.transform.position = new Vector3(v3Start.x, v3Start.y - 3.0f + (fMaxUpDown * Mathf.Sin(fAngleB * Mathf.Deg2Rad)), v3Start.z);
     }
 
 }

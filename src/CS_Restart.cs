@@ -19,10 +19,6 @@ public class CS_Restart : MonoBehaviour {
 	private float fMaxUpDown = 3; // The max amount the building moves up and down.
 	private float fSpeed = 100; // The speed at which the building moves.
 	private float fAngle = 180; // The angle that the sine wave fades on.
-	/// <summary>
-	/// Pi / 180, so degrees times this value gives radians.
-	/// </summary>
-	private float fDegrees = 0.01745329251f; // The degrees to a radian.
 	public bool bStartSearching; // Bool that enables gameobject search code.
 	private bool bDoOnceb = true; // Bool to make sure our code is done once.
 	private bool bDoOnce = true; // Bool to make sure our code is done once.
@@ -136,7 +132,7 @@ public class CS_Restart : MonoBehaviour {
         if (Building) {
             // Overwrites the Y set just above on the same frame, so only X and Z of the respawn
             // point stay.
-            Building.transform.position = new Vector3(Building.transform.position.x, Pivot.y + fMaxUpDown * Mathf.Sin(fAngle * fDegrees), Building.transform.position.z);
+            Building.transform.position = new Vector3(Building.transform.position.x, Pivot.y + fMaxUpDown * Mathf.Sin(fAngle * Mathf.Deg2Rad), Building.transform.position.z);
         }
 
         

@@ -18,7 +18,6 @@ public class CS_ShowObject : MonoBehaviour {
 	private float fMaxUpDown = 8; // The max distance the object would fall.
 	private float fSpeed = 40; // The speed at which the object would fall.
 	private float fAngle = 160; // The angle that the sine wave would start on.
-	private float fDegrees = 0.01745329251f; //The degrees to radians value.
 
 
 	// Use this for initialization
@@ -54,7 +53,7 @@ public class CS_ShowObject : MonoBehaviour {
 
 			// Moves the object away with a sine wave.
 			if (Dissappear) {
-				Dissappear.transform.position = new Vector3 (Dissappear.transform.position.x, Pivot.y + fMaxUpDown * Mathf.Sin (fAngle * fDegrees), Dissappear.transform.position.z);
+				Dissappear.transform.position = new Vector3 (Dissappear.transform.position.x, Pivot.y + fMaxUpDown * Mathf.Sin (fAngle * Mathf.Deg2Rad), Dissappear.transform.position.z);
 			}
 
 
@@ -76,7 +75,7 @@ public class CS_ShowObject : MonoBehaviour {
 
 			// The appear object is raised using a sine wave, until the rise has ended above.
 			if (bAppear) {
-				Appear.transform.position = new Vector3 (Appear.transform.position.x, AppearPivot.y + fMaxUpDown * Mathf.Sin (fAngle * fDegrees), Appear.transform.position.z);
+				Appear.transform.position = new Vector3 (Appear.transform.position.x, AppearPivot.y + fMaxUpDown * Mathf.Sin (fAngle * Mathf.Deg2Rad), Appear.transform.position.z);
 			}
 
 			// When the appear object reaches it's own pivot.

@@ -9,7 +9,6 @@ public class CS_UpTranslate : MonoBehaviour {
     private float fMaxUpDown = 1;
     [SerializeField]
     private float fSpeed = 40;
-    private float fDegrees = 0.01745329251f;
 
     enum Axis {Up,X,Z}
     [SerializeField]
@@ -40,15 +39,15 @@ public class CS_UpTranslate : MonoBehaviour {
             // Working in different axis at different times.
             if (TranslationAxis == Axis.Up)
             {
-                gameObject.transform.position = new Vector3(gameObject.transform.position.x, Pivot.y + fMaxUpDown * Mathf.Sin(fAngle * fDegrees), gameObject.transform.position.z);
+                gameObject.transform.position = new Vector3(gameObject.transform.position.x, Pivot.y + fMaxUpDown * Mathf.Sin(fAngle * Mathf.Deg2Rad), gameObject.transform.position.z);
             }
             else if (TranslationAxis == Axis.X)
             {
-                gameObject.transform.position = new Vector3(Pivot.x + fMaxUpDown * Mathf.Sin(fAngle * fDegrees), gameObject.transform.position.y, gameObject.transform.position.z);
+                gameObject.transform.position = new Vector3(Pivot.x + fMaxUpDown * Mathf.Sin(fAngle * Mathf.Deg2Rad), gameObject.transform.position.y, gameObject.transform.position.z);
             }
             else
             {
-                gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, Pivot.z + fMaxUpDown * Mathf.Sin(fAngle * fDegrees));
+                gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, Pivot.z + fMaxUpDown * Mathf.Sin(fAngle * Mathf.Deg2Rad));
             }
 
         }

@@ -97,7 +97,7 @@ public class CS_Cam : MonoBehaviour
             if (fAngle >= 90.0f)
             {
                 // Turns back what the last step went past 90 degrees.
-                gameObject.transform.RotateAround(new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, 1.0f, 0.0f), 90.0f - fAngle);
+                gameObject.transform.RotateAround(Vector3.zero, Vector3.up, 90.0f - fAngle);
                 bLeft = false;
                 fAngle = 0.0f;
 
@@ -124,7 +124,7 @@ public class CS_Cam : MonoBehaviour
         {
             if (fAngle <= -90.0f)
             {
-                gameObject.transform.RotateAround(new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, 1.0f, 0.0f), -90.0f - fAngle);
+                gameObject.transform.RotateAround(Vector3.zero, Vector3.up, -90.0f - fAngle);
                 bRight = false;
                 fAngle = 0.0f;
 
@@ -165,7 +165,7 @@ public class CS_Cam : MonoBehaviour
     private void Orbit(int iDir)
     {
         //This function allows the camera rotate to different sides.
-        gameObject.transform.RotateAround(new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, 1.0f, 0.0f), fSpeed * Time.deltaTime * iDir);
+        gameObject.transform.RotateAround(Vector3.zero, Vector3.up, fSpeed * Time.deltaTime * iDir);
         // fAngle counts the signed degrees turned so far: positive for Q, negative for E.
         fAngle += fSpeed * Time.deltaTime * iDir;
     }

@@ -16,7 +16,7 @@ public class CS_CharacterController : MonoBehaviour
         WalkLeft,
         WalkRight,
         /// <summary>
-        /// Must stay at 8, because the same value is also set as a raw number; 9 has no name here.
+        /// The Animator's state 8; 9, which CS_BuidlingController sets to unpossess, has no name here.
         /// </summary>
         Possess    
     }
@@ -72,7 +72,7 @@ public class CS_CharacterController : MonoBehaviour
                 gameObject.GetComponent<AudioSource>().Play();
                 isPossesing = true;
 
-                Anim.SetInteger("iAnimState", 8); // Set the possession animation to play
+                Anim.SetInteger("iAnimState", (int)AnimState.Possess); // Set the possession animation to play
 
                 if (narrative)
                 {

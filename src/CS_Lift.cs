@@ -36,7 +36,7 @@ public class CS_Lift : MonoBehaviour
     /// Levels.Length.
     /// </summary>
     private float[] fLiftInstanceRotation = new float[] { 180.0f, -90.0f, 180.0f, -90.0f, 90.0f};
-    private float[] fGameObjectRotatio = new float[] { 90.0f, 270.0f, 90.0f, 180.0f, 180.0f};
+    private float[] fGameObjectRotation = new float[] { 90.0f, 270.0f, 90.0f, 180.0f, 180.0f};
     private bool bFirstLevel;
     public bool bInGame;
     private static CS_Lift instance;
@@ -141,7 +141,7 @@ public class CS_Lift : MonoBehaviour
             Parent.transform.position = v3LiftPosition; // And finally set the parent (lift tag) to the new lift position.
             // Rotate adds to the current rotation, so these values stack level after level and act
             // as increments, not absolute headings.
-            Parent.transform.Rotate(new Vector3(0.0f, fGameObjectRotatio[iNumLevel], 0.0f)); // So it faces the same front as the player does.
+            Parent.transform.Rotate(new Vector3(0.0f, fGameObjectRotation[iNumLevel], 0.0f)); // So it faces the same front as the player does.
             bLevelStarted = false;
             Debug.Log("New Lift Implemented");
         }

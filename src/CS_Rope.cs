@@ -82,7 +82,7 @@ public class CS_Rope : MonoBehaviour {
 		// for a set amount of points in the line renderer.
 		for (int i = 0; i < iNumOfPointsOnLine; i++) {
 			// Finds a value from 0 to 1 at which the line renderer exists. This is a percentage value
-			float fValue = (float)i / (float)(iNumOfPointsOnLine - 1);
+			float fValue = (float)i / (iNumOfPointsOnLine - 1);
 			// Creates a sin wave along a set degree value which is pi
 			float fArcValue = Mathf.Sin (fValue * 3.14159f);
 
